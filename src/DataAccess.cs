@@ -194,21 +194,11 @@ namespace Synergy.FileGDB.DataConnector
                                                             // Use the PointShapeBuffer to Add X,Y Values
                                                             using (var pointShape = (PointShapeBuffer) row.GetGeometry())
                                                             {
-                                                                // Add X-Value if Property is Writable
-                                                                var xMinProperty = rowObject.GetType().GetProperty("xMin",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
-                                                                // The row object is an ExpandoObject, so reflection
-                                                                // finds only its declared public properties and not
-                                                                // dynamic members. A property named xMin is needed
-                                                                // before any value is written.
-                                                                if (xMinProperty != null && xMinProperty.CanWrite)
-                                                                    xMinProperty.SetValue(rowObject, pointShape.point.x, null);
+                                                                // Add X-Value
+                                                                Impromptu.InvokeSet(rowObject, "xMin", pointShape.point.x);
 
-                                                                // Add Y-Value if Property is Writable
-                                                                var yMinProperty = rowObject.GetType().GetProperty("yMin",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
-                                                                if (yMinProperty != null && yMinProperty.CanWrite)
-                                                                    yMinProperty.SetValue(rowObject, pointShape.point.y, null);
+                                                                // Add Y-Value
+                                                                Impromptu.InvokeSet(rowObject, "yMin", pointShape.point.y);
                                                             }
                                                         }
 
@@ -221,33 +211,19 @@ namespace Synergy.FileGDB.DataConnector
                                                                 var multipartShape = (MultiPartShapeBuffer) row.GetGeometry()
                                                             )
                                                             {
-                                                                // Add Minimum X-Value if Property is Writable
-                                                                var xMinProperty = rowObject.GetType().GetProperty("xMin",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
+                                                                // Add Minimum X-Value
                                                                 // Multipart shapes take their extent minimums and
-                                                                // maximums, not a vertex; each value is written only
-                                                                // when the row object exposes a writable property of
-                                                                // that name.
-                                                                if (xMinProperty != null && xMinProperty.CanWrite)
-                                                                    xMinProperty.SetValue(rowObject, multipartShape.Extent.xMin, null);
+                                                                // maximums, not a vertex.
+                                                                Impromptu.InvokeSet(rowObject, "xMin", multipartShape.Extent.xMin);
 
-                                                                // Add Minimum Y-Value if Property is Writable
-                                                                var yMinProperty = rowObject.GetType().GetProperty("yMin",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
-                                                                if (yMinProperty != null && yMinProperty.CanWrite)
-                                                                    yMinProperty.SetValue(rowObject, multipartShape.Extent.yMin, null);
+                                                                // Add Minimum Y-Value
+                                                                Impromptu.InvokeSet(rowObject, "yMin", multipartShape.Extent.yMin);
 
-                                                                // Add Maximum X-Value if Property is Writable
-                                                                var xMaxProperty = rowObject.GetType().GetProperty("xMax",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
-                                                                if (xMaxProperty != null && xMaxProperty.CanWrite)
-                                                                    xMaxProperty.SetValue(rowObject, multipartShape.Extent.xMax, null);
+                                                                // Add Maximum X-Value
+                                                                Impromptu.InvokeSet(rowObject, "xMax", multipartShape.Extent.xMax);
 
-                                                                // Add Maximum Y-Value if Property is Writable
-                                                                var yMaxProperty = rowObject.GetType().GetProperty("yMax",
-                                                                    BindingFlags.Public | BindingFlags.Instance);
-                                                                if (yMaxProperty != null && yMaxProperty.CanWrite)
-                                                                    yMaxProperty.SetValue(rowObject, multipartShape.Extent.yMax, null);
+                                                                // Add Maximum Y-Value
+                                                                Impromptu.InvokeSet(rowObject, "yMax", multipartShape.Extent.yMax);
                                                             }
                                                         }
                                                     }
