@@ -98,7 +98,7 @@ namespace Synergy.FileGDB.DataConnector
                     {
                         // An empty or unreadable geodatabase gives an empty list rather than an
                         // exception, the same as when the path is not a directory.
-                        if (!geodatabase.GetChildDatasets(@"\", datasets.FirstOrDefault()).ToList().Any()) return rows;
+                        if (!datasets.Any(dataset => geodatabase.GetChildDatasets(@"\", dataset).Any())) return rows;
                     }
                     catch (FileGDBException)
                     {
@@ -120,9 +120,11 @@ namespace Synergy.FileGDB.DataConnector
                                 {
                                     // Reading the cursor once makes a bad field list or where
                                     // clause surface here as a FileGDBException, so the method
-                                    // returns an empty list instead of failing partway. This read
-                                    // may use up the first row before the foreach below.
-                                    rowCursor.Any();
+                                    // returns an empty list instead of failing partway. The read
+                                    // runs on its own cursor, so the foreach below still gets the
+                                    // first row.
+                                    using (var probeCursor = table.Search(selectFields, whereClause, RowInstance.Unique))
+                                        probeCursor.Any();
                                 }
                                 catch (FileGDBException)
                                 {

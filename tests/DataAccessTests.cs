@@ -103,8 +103,11 @@ namespace Synergy.FileGDB.DataConnector.Tests
         }
 
         [Fact]
-        public void ReadsAPointFeatureAsItsXAndY()
+        public void ReadsAPointFeatureAsItsXAndYInAGeodatabaseWithNoTables()
         {
+            File.Delete(Path.Combine(gdb, "Table1.xml"));
+            File.Delete(Path.Combine(gdb, "RR_Ranges.xml"));
+
             Assert.Equal(new[] {(-122.5, 45.25), (-121.75, 46.5)},
                 Rows("Wells").Select(row => ((double) row["xMin"], (double) row["yMin"])));
         }

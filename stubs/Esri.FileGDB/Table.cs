@@ -39,7 +39,7 @@ namespace Esri.FileGDB
         }
 
         /// <summary>
-        /// Queries the table. The query runs each time the cursor is enumerated.
+        /// Queries the table. The cursor is read forward once, each row being handed out only once.
         /// </summary>
         public EnumRows Search(string subfields, string whereClause, RowInstance rowInstance)
         {
@@ -88,6 +88,7 @@ namespace Esri.FileGDB
         private readonly DataTable data;
         private readonly string subfields;
         private readonly string whereClause;
+        private IEnumerator<Row> cursor;
 
         #endregion
 
@@ -99,6 +100,14 @@ namespace Esri.FileGDB
         }
 
         public IEnumerator<Row> GetEnumerator()
+        {
+            // Carry On from the Last Row Read
+            cursor = cursor ?? Query();
+            while (cursor.MoveNext())
+                yield return cursor.Current;
+        }
+
+        private IEnumerator<Row> Query()
         {
             // Get the Selected Fields, in Order
             var fields = data.Columns.Cast<DataColumn>().ToList();
