@@ -205,8 +205,8 @@ namespace Synergy.FileGDB.DataConnector
                                                         }
 
                                                         // Check for Polyline or Polygon Shape
-                                                        if (shape.shapeType == GeometryType.Polyline ||
-                                                            shape.shapeType == GeometryType.Polygon)
+                                                        if (shape.geometryType == GeometryType.Polyline ||
+                                                            shape.geometryType == GeometryType.Polygon)
                                                         {
                                                             // Use the MultiPartShapeBuffer to Add X,Y Values
                                                             using (

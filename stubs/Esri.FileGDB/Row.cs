@@ -63,7 +63,6 @@ namespace Esri.FileGDB
                     return new PointShapeBuffer
                     {
                         geometryType = GeometryType.Point,
-                        shapeType = GeometryType.Point,
                         point = new Point {x = reader.ReadDouble(), y = reader.ReadDouble()}
                     };
 
@@ -71,7 +70,6 @@ namespace Esri.FileGDB
                 return new MultiPartShapeBuffer
                 {
                     geometryType = geometryType,
-                    shapeType = geometryType,
                     Extent = new Envelope
                     {
                         xMin = reader.ReadDouble(), yMin = reader.ReadDouble(),
@@ -113,7 +111,6 @@ namespace Esri.FileGDB
     public class ShapeBuffer : IDisposable
     {
         public GeometryType geometryType { get; set; }
-        public GeometryType shapeType { get; set; }
 
         public void Dispose()
         {
