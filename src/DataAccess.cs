@@ -35,7 +35,7 @@ namespace Synergy.FileGDB.DataConnector
                         // Only the first name in datasets, "Table", is checked. A geodatabase
                         // whose root holds no tables, or that throws while listing them, gives an
                         // empty result.
-                        if (!geodatabase.GetChildDatasets(@"\", datasets.FirstOrDefault()).ToList().Any()) return tables;
+                        if (!geodatabase.GetChildDatasets(@"\", datasets.FirstOrDefault()).Any()) return tables;
                     }
                     catch (FileGDBException)
                     {
@@ -49,7 +49,7 @@ namespace Synergy.FileGDB.DataConnector
                     // "\Parcels" is listed as "Parcels".
                     tables = tables.ConvertAll(
                         table => table.TrimStart(new[] {'\\'}));
-                    // Names are sorted ordinally by the default comparer, so the order of the list
+                    // Names are sorted by the default comparer, so the order of the list
                     // does not depend on geodatabase order.
                     tables.Sort();
                 }
